@@ -1,0 +1,10 @@
+namespace Startup
+{
+  internal sealed class ToolkitInitializer
+  {
+    public void Initialize()
+    {
+      Xamarin.CommunityToolkit.Helpers.XCT.Init();
+    }
+  }
+}
