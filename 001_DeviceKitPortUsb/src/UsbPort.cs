@@ -129,7 +129,7 @@ namespace DeviceKit.Port.Usb
             {
                 if (string.IsNullOrEmpty(address))
                 {
-                    return (int)ErrorCode.PortParamErr;
+                    return (int)ErrorCode.InvalidParameter;
                 }
 
                 int result = GetUsbDevices(out List<UsbDevice> usbDeviceList);
@@ -148,6 +148,7 @@ namespace DeviceKit.Port.Usb
                 _usbDevice = null;
                 foreach (UsbDevice usbDevice in usbDeviceList)
                 {
+                    if (!address.Equals(usbDevice.DeviceName)) continue;
                     _usbInterface = usbDevice.GetInterface(0);
 
                     for (int index = 0; index < _usbInterface.EndpointCount; index++)
@@ -170,7 +171,7 @@ namespace DeviceKit.Port.Usb
 
                 if (_usbDevice == null)
                 {
-                    return (int)ErrorCode.PortOpenErr;
+                    return (int)ErrorCode.PortNotOpened;
                 }
 
                 if (!_usbManager.HasPermission(_usbDevice))
@@ -198,7 +199,7 @@ namespace DeviceKit.Port.Usb
                     _deviceConnection = _usbManager.OpenDevice(_usbDevice);
                     if (_deviceConnection == null)
                     {
-                        return (int)ErrorCode.PortOpenErr;
+                        return (int)ErrorCode.PortNotOpened;
                     }
 
                     _deviceConnection.ClaimInterface(_usbInterface, true);
@@ -213,7 +214,7 @@ namespace DeviceKit.Port.Usb
             }
             catch (IOException)
             {
-                return (int)ErrorCode.PortOpenErr;
+                return (int)ErrorCode.PortNotOpened;
             }
             catch (Java.Lang.SecurityException)
             {
@@ -221,7 +222,7 @@ namespace DeviceKit.Port.Usb
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.DeviceNoFile;
+                return (int)ErrorCode.DeviceNotConnected;
             }
             finally
             {
@@ -247,7 +248,7 @@ namespace DeviceKit.Port.Usb
                 {
                     if (_deviceConnection == null)
                     {
-                        return (int)ErrorCode.PortOpenErr;
+                        return (int)ErrorCode.PortNotOpened;
                     }
 
                     byte[] buffer = new byte[1024];
@@ -274,11 +275,11 @@ namespace DeviceKit.Port.Usb
 
                 bytes = allData.ToArray();
 
-                return (int)ErrorCode.PortPrinterBusy;
+                return (int)ErrorCode.Timedout;
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.PortOpenErr;
+                return (int)ErrorCode.PortNotOpened;
             }
         }
         public override int Write(byte[] bytes, int timeout)
@@ -287,12 +288,12 @@ namespace DeviceKit.Port.Usb
 
             if (bytes == null)
             {
-                return (int)ErrorCode.PortParamErr;
+                return (int)ErrorCode.InvalidParameter;
             }
 
             if (_deviceConnection == null)
             {
-                return (int)ErrorCode.PortOpenErr;
+                return (int)ErrorCode.PortNotOpened;
             }
 
             try
@@ -316,7 +317,7 @@ namespace DeviceKit.Port.Usb
 
                     if ((DateTime.Now - startTime).TotalMilliseconds >= timeout)
                     {
-                        return (int)ErrorCode.PortPrinterBusy;
+                        return (int)ErrorCode.Timedout;
                     }
                 }
 
@@ -324,14 +325,14 @@ namespace DeviceKit.Port.Usb
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.PortOpenErr;
+                return (int)ErrorCode.PortNotOpened;
             }
         }
         public override int Reset()
         {
             if (_deviceConnection == null)
             {
-                return (int)ErrorCode.PortOpenErr;
+                return (int)ErrorCode.PortNotOpened;
             }
 
             try
@@ -348,7 +349,7 @@ namespace DeviceKit.Port.Usb
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.PortOpenErr;
+                return (int)ErrorCode.PortNotOpened;
             }
         }
 
@@ -366,7 +367,7 @@ namespace DeviceKit.Port.Usb
                 {
                     if (usbDevice.DeviceName != null)
                     {
-                        _printerList.Add(new DeviceInfo(PortType.PortUSB, usbDevice.ProductId.ConvertToProductID(), usbDevice.ProductName, usbDevice.DeviceName));
+                        _printerList.Add(new DeviceInfo(PortType.Usb, usbDevice.ProductId.ConvertToProductID(), usbDevice.ProductName, usbDevice.DeviceName));
                     }
                 }
 
@@ -376,7 +377,7 @@ namespace DeviceKit.Port.Usb
             }
             catch (IOException)
             {
-                return (int)ErrorCode.PortOpenErr;
+                return (int)ErrorCode.PortNotOpened;
             }
             catch (Java.Lang.SecurityException)
             {
@@ -384,7 +385,7 @@ namespace DeviceKit.Port.Usb
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.DeviceNoFile;
+                return (int)ErrorCode.DeviceNotConnected;
             }
         }
         private int GetUsbDevices(out List<UsbDevice> usbDeviceList)
@@ -395,7 +396,7 @@ namespace DeviceKit.Port.Usb
             {
                 if (_context == null)
                 {
-                    return (int)ErrorCode.PortParamErr;
+                    return (int)ErrorCode.InvalidParameter;
                 }
 
                 _usbManager = (UsbManager)_context.GetSystemService(StringLookup.CUW4Eg6Nuyskt1y3Wa.JkN712kS8(-2018819499 ^ -2018819439));
@@ -419,7 +420,7 @@ namespace DeviceKit.Port.Usb
                         {
                             foreach (ProductID productID in Enum.GetValues(typeof(ProductID)))
                             {
-                                if ((productID != ProductID.PrinterNone) && ((int)productID == usbDevice.ProductId))
+                                if ((productID != ProductID.Unknown) && ((int)productID == usbDevice.ProductId))
                                 {
                                     usbDeviceList.Add(usbDevice);
 
@@ -434,7 +435,7 @@ namespace DeviceKit.Port.Usb
             }
             catch (IOException)
             {
-                return (int)ErrorCode.PortOpenErr;
+                return (int)ErrorCode.PortNotOpened;
             }
             catch (Java.Lang.SecurityException)
             {
@@ -442,7 +443,7 @@ namespace DeviceKit.Port.Usb
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.DeviceNoFile;
+                return (int)ErrorCode.DeviceNotConnected;
             }
         }
     }
