@@ -22,6 +22,7 @@ using Xamarin.Forms.Platform.Android;
 
 using File = Java.IO.File;
 using Path = System.IO.Path;
+using Log = Le.Features.Log.Log;
 
 namespace Le.Droid
 {
@@ -70,6 +71,7 @@ namespace Le.Droid
             Platform.Init(this, savedInstanceState);
             Forms.Init(this, savedInstanceState);
             CachedImageRenderer.Init(true);
+            new Startup.ToolkitInitializer().Initialize();
             Window.SetStatusBarColor(Android.Graphics.Color.Black);
 
             LoadApplication(new App());
@@ -84,6 +86,7 @@ namespace Le.Droid
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
+            ActivityResultHelper.OnActivityResult(requestCode, resultCode, data);
             switch (requestCode)
             {
                 // Wait for Properties Modification Completion

@@ -6,8 +6,41 @@ using System.Collections.Generic;
 
 namespace Android.Content
 {
+    [Flags]
+    public enum ActivityFlags
+    {
+        NoHistory = 1073741824,
+    }
+
+    public class DialogClickEventArgs : EventArgs
+    {
+        public DialogClickEventArgs(int which)
+        {
+            Which = which;
+        }
+
+        public int Which { get; }
+    }
+
+    public class DialogMultiChoiceClickEventArgs : DialogClickEventArgs
+    {
+        public DialogMultiChoiceClickEventArgs(int which, bool isChecked) : base(which)
+        {
+            IsChecked = isChecked;
+        }
+
+        public bool IsChecked { get; }
+    }
+
     public class Context
     {
+        public const string InputMethodService = "input_method";
+        public const string WifiService = "wifi";
+
+        public ContentResolver ContentResolver { get; } = new ContentResolver();
+
+        public virtual Context ApplicationContext => this;
+
         private readonly Dictionary<string, object> services = new Dictionary<string, object>();
         private readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
 
@@ -47,12 +80,60 @@ namespace Android.Content
     {
         private readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 
+        public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionCreateDocument = "android.intent.action.CREATE_DOCUMENT";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryOpenable = "android.intent.category.OPENABLE";
+        public const string ExtraTitle = "android.intent.extra.TITLE";
+
         public Intent(string action)
         {
             Action = action;
         }
 
+        public Intent(string action, Android.Net.Uri data) : this(action)
+        {
+            Data = data;
+        }
+
         public string Action { get; set; }
+
+        public Android.Net.Uri Data { get; set; }
+
+        public string Type { get; private set; }
+
+        public List<string> Categories { get; } = new List<string>();
+
+        public ActivityFlags Flags { get; private set; }
+
+        public Intent SetType(string type)
+        {
+            Type = type;
+            return this;
+        }
+
+        public Intent AddCategory(string category)
+        {
+            Categories.Add(category);
+            return this;
+        }
+
+        public Intent AddFlags(ActivityFlags flags)
+        {
+            Flags |= flags;
+            return this;
+        }
+
+        public Intent PutExtra(string name, string value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public string GetStringExtra(string name)
+        {
+            return extras.TryGetValue(name, out object value) ? value as string : null;
+        }
 
         public Intent PutExtra(string name, bool value)
         {
@@ -110,6 +191,14 @@ namespace Android.App
 
     public class Application : Context
     {
+        public Application()
+        {
+        }
+
+        public Application(IntPtr handle, Android.Runtime.JniHandleOwnership transfer)
+        {
+        }
+
         public static Context Context { get; set; } = new Context();
     }
 

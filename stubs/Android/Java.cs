@@ -7,6 +7,18 @@ using System.Net.Sockets;
 
 namespace Java.Lang
 {
+    public class Object : IDisposable
+    {
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+    }
+
     public class SecurityException : Exception
     {
         public SecurityException(string message) : base(message)
@@ -22,6 +34,17 @@ namespace Java.IO
         public IOException(string message) : base(message)
         {
         }
+    }
+
+    public class FileNotFoundException : IOException
+    {
+        public FileNotFoundException(string message) : base(message)
+        {
+        }
+    }
+
+    public class File : Java.Lang.Object
+    {
     }
 
     public class BufferedInputStream
@@ -127,5 +150,37 @@ namespace Java.Net
         {
             client.Close();
         }
+    }
+}
+
+namespace Java.Util
+{
+    public class Locale
+    {
+        private readonly string name;
+
+        public Locale(string language, string country)
+        {
+            name = string.IsNullOrEmpty(country) ? language : language + "_" + country;
+        }
+
+        /// <summary>The device's locale</summary>
+        public static Locale Default { get; set; } = new Locale("en", "US");
+
+        public override string ToString() => name;
+    }
+}
+
+namespace Java.Interop
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public class ExportAttribute : Attribute
+    {
+        public ExportAttribute(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
     }
 }

@@ -1,0 +1,7 @@
+namespace Le.Features.Keyboard
+{
+    public interface IKeyboardHelper
+    {
+        void HideKeyboard();
+    }
+}
