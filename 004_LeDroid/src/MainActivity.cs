@@ -65,6 +65,7 @@ namespace Le.Droid
             base.OnCreate(savedInstanceState);
 
             MainActivity.CurrentActivity = this;
+            Le.Droid.Features.Dialogs.MyBaseDialog.CurrentActivity = this;
             IsActive = true;
 
             Rg.Plugins.Popup.Popup.Init(this);

@@ -57,6 +57,8 @@ namespace LeDroidExample
             NavigationHelper.IsLocked = true;
             activity.DeliverResult(11002, Result.Canceled, null);
             Console.WriteLine($"Navigation locked after cancel of 11002: {NavigationHelper.IsLocked}");
+
+            Services.Run(activity).GetAwaiter().GetResult();
         }
 
         private static void PrintShared()

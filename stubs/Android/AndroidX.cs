@@ -86,7 +86,9 @@ namespace AndroidX.Fragment.App
         {
             transaction.Manager.Add(this, tag);
             Dialog = OnCreateDialog(null);
-            Dialog?.Show();
+            if (Dialog == null) return 0;
+            Dialog.Dismissed = () => Manager?.Remove(this);
+            Dialog.Show();
             return 0;
         }
 

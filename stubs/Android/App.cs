@@ -296,11 +296,17 @@ namespace Android.App
 
     public class Dialog : IDisposable
     {
+        internal System.Action Dismissed;
+
         public bool IsShowing { get; protected set; }
 
         public void Show() => IsShowing = true;
 
-        public void Dismiss() => IsShowing = false;
+        public void Dismiss()
+        {
+            IsShowing = false;
+            Dismissed?.Invoke();
+        }
 
         public void Dispose()
         {
@@ -325,10 +331,11 @@ namespace Android.App
         /// <summary>Button captions: negative first, then positive</summary>
         public List<string> Buttons => buttons.ConvertAll(b => b.Text);
 
-        /// <summary>Presses the button with the caption, as the user does</summary>
+        /// <summary>Presses the button with the caption, as the user does; the dialog then closes</summary>
         public void Press(string text)
         {
             buttons.Find(b => b.Text == text).Handler?.Invoke(this, new DialogClickEventArgs(0));
+            Dismiss();
         }
 
         /// <summary>Ticks or unticks an item, as the user does</summary>

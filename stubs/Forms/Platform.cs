@@ -87,6 +87,18 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
+    public static class RendererFactory
+    {
+        /// <summary>Creates the renderer registered for the element and joins the two, as the platform does when the element is shown</summary>
+        public static WebViewRenderer CreateRendererWithContext(WebView element, Context context)
+        {
+            Type rendererType = Registrar.Registered.GetHandlerType(element.GetType());
+            WebViewRenderer renderer = (WebViewRenderer)Activator.CreateInstance(rendererType, context);
+            renderer.SetElement(element);
+            return renderer;
+        }
+    }
+
     public class FormsAppCompatActivity : AndroidX.Fragment.App.FragmentActivity
     {
         protected void LoadApplication(Application application)

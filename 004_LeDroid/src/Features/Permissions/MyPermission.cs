@@ -46,7 +46,7 @@ namespace Le.Droid.Features.Permissions
             List<string> result = new List<string>();
             var manager = Le.Droid.MainActivity.CurrentActivity.ApplicationContext.GetSystemService(Android.Content.Context.WifiService) as WifiManager;
             if(manager != null)
-                if(!manager.IsWifiEnabled) result.Add(message.UnAuthColor);
+                if(!manager.IsWifiEnabled) result.Add(message.Wifi);
             return result.ToArray();
         }
 
