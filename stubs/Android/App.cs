@@ -263,8 +263,6 @@ namespace Android.App
 
         public void PerformResume() => OnResume();
 
-        public void PerformPause() => OnPause();
-
         public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
 
         public void DeliverResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);

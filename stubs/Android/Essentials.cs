@@ -17,11 +17,8 @@ namespace Xamarin.Essentials
             set => appContext = value;
         }
 
-        public static Android.App.Activity CurrentActivity { get; private set; }
-
         public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle)
         {
-            CurrentActivity = activity;
             AppContext = activity.ApplicationContext;
         }
 

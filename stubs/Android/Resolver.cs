@@ -89,9 +89,9 @@ namespace Android.Database
 
         public string GetString(int columnIndex) => rows[position][columnIndex];
 
-        public void Close() => IsClosed = true;
-
-        public bool IsClosed { get; private set; }
+        public void Close()
+        {
+        }
 
         public void Dispose() => Close();
     }

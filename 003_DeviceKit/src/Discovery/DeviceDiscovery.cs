@@ -10,6 +10,12 @@ namespace DeviceKit.Discovery
     /// </summary>
     public class DeviceDiscovery
     {
+        private static readonly Dictionary<DiscoveryTarget, PortType> portTypes = new Dictionary<DiscoveryTarget, PortType>
+        {
+            { DiscoveryTarget.Tcp, PortType.Tcp },
+            { DiscoveryTarget.Usb, PortType.Usb },
+        };
+
         public event DeviceDetectedEventHandler DeviceDetected;
 
         public DiscoveryStatus Status { get; private set; } = DiscoveryStatus.None;
@@ -29,11 +35,6 @@ namespace DeviceKit.Discovery
 
         private void Search(DiscoveryTarget target)
         {
-            Dictionary<DiscoveryTarget, PortType> portTypes = new Dictionary<DiscoveryTarget, PortType>
-            {
-                { DiscoveryTarget.Tcp, PortType.Tcp },
-                { DiscoveryTarget.Usb, PortType.Usb },
-            };
             foreach (KeyValuePair<DiscoveryTarget, PortType> portType in portTypes)
             {
                 if (!target.HasFlag(portType.Key)) continue;

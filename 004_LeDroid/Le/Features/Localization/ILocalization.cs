@@ -10,20 +10,15 @@ namespace Le.Features.Localization
     }
 
     /// <summary>
-    /// A platform's culture name split into its language and locale codes
+    /// A platform's culture name and its language code
     /// </summary>
     public class PlatformCulture
     {
         public PlatformCulture(string platformCultureString)
         {
-            PlatformString = platformCultureString.Replace("_", "-");
-            int dash = PlatformString.IndexOf('-');
-            LanguageCode = dash < 0 ? PlatformString : PlatformString.Substring(0, dash);
-            LocaleCode = dash < 0 ? "" : PlatformString.Substring(dash + 1);
+            LanguageCode = platformCultureString.Replace("_", "-").Split('-')[0];
         }
 
-        public string PlatformString { get; }
         public string LanguageCode { get; }
-        public string LocaleCode { get; }
     }
 }
