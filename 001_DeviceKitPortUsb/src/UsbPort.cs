@@ -108,6 +108,7 @@ namespace DeviceKit.Port.Usb
                     }
 
                     _deviceConnection.Close();
+                    _context.UnregisterReceiver(_deviceDetachedReceiver);
                 }
             }
             catch (global::System.Exception)
@@ -226,7 +227,7 @@ namespace DeviceKit.Port.Usb
             }
             finally
             {
-                if (registered)
+                if (registered && _deviceConnection == null)
                 {
                     _context.UnregisterReceiver(_deviceDetachedReceiver);
                 }
@@ -363,6 +364,7 @@ namespace DeviceKit.Port.Usb
                     return result;
                 }
 
+                _printerList = new List<DeviceInfo>();
                 foreach (UsbDevice usbDevice in usbDeviceList)
                 {
                     if (usbDevice.DeviceName != null)

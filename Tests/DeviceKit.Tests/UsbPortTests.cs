@@ -31,6 +31,18 @@ namespace DeviceKit.Tests
                 new UsbInterface(new UsbEndpoint(UsbAddressing.XferBulk, UsbAddressing.In), new UsbEndpoint(UsbAddressing.XferBulk, UsbAddressing.Out)));
         }
 
+        private class ListingPort : UsbPort
+        {
+            public ListingPort() : base(Android.App.Application.Context) { }
+
+            public List<DeviceInfo> List()
+            {
+                List<DeviceInfo> printers = null;
+                GetPrinters(ref printers);
+                return printers;
+            }
+        }
+
         private static List<DeviceInfo> Discover(DiscoveryTarget target)
         {
             List<DeviceInfo> found = new List<DeviceInfo>();
@@ -48,6 +60,9 @@ namespace DeviceKit.Tests
             List<DeviceInfo> found = Discover(DiscoveryTarget.All);
             Assert.Equal(new[] { "/dev/bus/usb/001/002", "/dev/bus/usb/001/003" }, found.ConvertAll(info => info.Address));
             Assert.Equal(ProductID.MP_B20, found[0].ProductID);
+            ListingPort listing = new ListingPort();
+            listing.List();
+            Assert.Equal(2, listing.List().Count);
 
             Port.Port port = Port.Port.Create(PortType.Usb);
             Assert.Equal(ErrorCode.Success, port.Open(found[0]));
@@ -99,6 +114,9 @@ namespace DeviceKit.Tests
             UsbPort port = (UsbPort)Port.Port.Create(PortType.Usb);
             Assert.Equal(ErrorCode.Success, port.Open("/dev/bus/usb/001/002"));
             port._deviceDetachedReceiver.OnReceive(Android.App.Application.Context, new Intent(StringLookup.CUW4Eg6Nuyskt1y3Wa.JkN712kS8(98)));
+            Assert.Equal(ErrorCode.PortNotOpened, port.Write(new byte[1], 1000));
+            Assert.Equal(ErrorCode.Success, port.Open("/dev/bus/usb/001/002"));
+            Android.App.Application.Context.SendBroadcast(new Intent(StringLookup.CUW4Eg6Nuyskt1y3Wa.JkN712kS8(98)));
             Assert.Equal(ErrorCode.PortNotOpened, port.Write(new byte[1], 1000));
         }
 
