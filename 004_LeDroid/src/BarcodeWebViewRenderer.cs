@@ -32,7 +32,7 @@ namespace Le.Droid
             if (e.OldElement != null)
             {
                 Control?.RemoveJavascriptInterface("JSBridge");
-                (Element as BarcodeWebView)?.Cleanup();
+                (e.OldElement as BarcodeWebView)?.Cleanup();
             }
 
             if (e.NewElement != null)

@@ -176,7 +176,7 @@ namespace Le.Droid
                                 {
                                     if (c != null && c.MoveToFirst())
                                     {
-                                        fileName = c.GetString(0);
+                                        fileName = Path.GetFileName(c.GetString(0));
                                     }                                    
                                 }
                             }

@@ -79,6 +79,13 @@ namespace LeDroid.Tests
             };
         }
 
+        /// <summary>The task's result, failing the test where the task never completes</summary>
+        private static async Task<T> Within<T>(Task<T> task)
+        {
+            Assert.Same(task, await Task.WhenAny(task, Task.Delay(5000)));
+            return await task;
+        }
+
         private AlertDialog Shown(string tag = "dialog") => (AlertDialog)((DialogFragment)activity.SupportFragmentManager.FindFragmentByTag(tag))?.Dialog;
 
         [Fact]
@@ -218,9 +225,16 @@ namespace LeDroid.Tests
             Task<MyDialogResult> first = dialog.Show(DialogType.Confirm, "First", "Message", "OK", "Cancel");
             Assert.Null(await dialog.Show(DialogType.Alert, "Second", "Message", "OK"));
             Assert.Equal("First", Shown().Title);
-            Assert.NotNull(dialog.ForceDismiss());
+            Task<int> dismissed = null;
+            await Task.Run(() => { dismissed = dialog.ForceDismiss(); });
             Assert.False((await first).PositiveButtonSelected);
             Assert.Null(Shown());
+            Assert.Equal(0, await Within(dismissed));
+            MyDialogFragment fragment = MyDialogFragment.NewInstance(activity, DialogType.Confirm, "Third", "Message", "OK", "Cancel");
+            fragment.Show(activity.SupportFragmentManager, "dialog");
+            fragment.SetCancel();
+            Shown().Press("OK");
+            Assert.False((await fragment.GetResult()).PositiveButtonSelected);
         }
 
         [Fact]
@@ -243,11 +257,13 @@ namespace LeDroid.Tests
             Task<bool> asked = permission.GetLocationWhenInUse("Layout Editor", "Finds printers", "Next", "Skip");
             Assert.Equal("Layout Editor", Shown().Title);
             DependencyService.Get<IMyDialog>().ForceDismiss();
-            Assert.True(await asked);
+            Assert.False(await asked);
             Assert.Empty(Permissions.Requested);
             Permissions.Rationales.Clear();
+            Assert.False(await permission.GetLocationWhenInUse("Layout Editor", "Finds printers", "Next", "Skip"));
+            Permissions.Answers[typeof(Permissions.LocationWhenInUse)] = PermissionStatus.Granted;
             Assert.True(await permission.GetLocationWhenInUse("Layout Editor", "Finds printers", "Next", "Skip"));
-            Assert.Equal(typeof(Permissions.LocationWhenInUse), Assert.Single(Permissions.Requested));
+            Assert.Equal(new[] { typeof(Permissions.LocationWhenInUse), typeof(Permissions.LocationWhenInUse) }, Permissions.Requested);
         }
 
         [Fact]
@@ -266,6 +282,8 @@ namespace LeDroid.Tests
             Build.VERSION.SdkInt = BuildVersionCodes.Q;
             Assert.True(wifi.IsWifiEnabled);
             Assert.Empty(permission.GetNeedsCommunicationFunction());
+            Assert.True(await Within(permission.TurnOnCommunicationFunction(message.Wifi)));
+            Assert.False(await Within(permission.TurnOnCommunicationFunction("NFC")));
             BluetoothAdapter.DefaultAdapter = new BluetoothAdapter();
             Assert.True(await permission.TurnOnCommunicationFunction(message.Bluetooth));
             Assert.True(BluetoothAdapter.DefaultAdapter.IsEnabled);
@@ -281,6 +299,10 @@ namespace LeDroid.Tests
             Android.Gms.Location.LocationServices.IsLocationEnabled = true;
             Assert.True(await DependencyService.Get<IMyPermission>().TurnOnGPS());
             Assert.Single(activity.StartedForResult);
+            Android.Gms.Location.LocationServices.IsLocationEnabled = false;
+            Android.Gms.Location.LocationServices.IsLocationChangeable = false;
+            Assert.False(await Within(DependencyService.Get<IMyPermission>().TurnOnGPS()));
+            Android.Gms.Location.LocationServices.IsLocationChangeable = true;
         }
 
         [Fact]

@@ -27,12 +27,22 @@ namespace AndroidX.Fragment.App
 
         public string Tag { get; internal set; }
 
+        public bool RetainInstance { get; set; }
+
+        public FragmentActivity Activity { get; internal set; }
+
         internal FragmentManager Manager { get; set; }
     }
 
     public class FragmentManager
     {
         private readonly Dictionary<string, Fragment> fragments = new Dictionary<string, Fragment>();
+        private readonly FragmentActivity activity;
+
+        internal FragmentManager(FragmentActivity activity)
+        {
+            this.activity = activity;
+        }
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
@@ -42,6 +52,7 @@ namespace AndroidX.Fragment.App
         {
             fragment.Tag = tag;
             fragment.Manager = this;
+            fragment.Activity = activity;
             fragments[tag] = fragment;
         }
 
@@ -101,6 +112,11 @@ namespace AndroidX.Fragment.App
 
     public class FragmentActivity : Android.App.Activity
     {
-        public FragmentManager SupportFragmentManager { get; } = new FragmentManager();
+        public FragmentActivity()
+        {
+            SupportFragmentManager = new FragmentManager(this);
+        }
+
+        public FragmentManager SupportFragmentManager { get; }
     }
 }

@@ -105,7 +105,7 @@ namespace Android.Gms.Location
     {
         public Task<LocationSettingsResponse> CheckLocationSettingsAsync(LocationSettingsRequest request)
         {
-            if (!LocationServices.IsLocationEnabled) throw new Android.Gms.Common.Apis.ResolvableApiException();
+            if (!LocationServices.IsLocationEnabled) throw LocationServices.IsLocationChangeable ? new Android.Gms.Common.Apis.ResolvableApiException() : new Android.Gms.Common.Apis.ApiException(8502);
             return Task.FromResult(new LocationSettingsResponse());
         }
     }
@@ -114,6 +114,9 @@ namespace Android.Gms.Location
     {
         /// <summary>Whether the device's location is on</summary>
         public static bool IsLocationEnabled { get; set; }
+
+        /// <summary>Whether the user can turn the location on; else the check fails with no resolution</summary>
+        public static bool IsLocationChangeable { get; set; } = true;
 
         public static SettingsClient GetSettingsClient(Android.App.Activity activity) => new SettingsClient();
     }

@@ -75,7 +75,7 @@ namespace Le.Droid.Features.Contacts
         /// </summary>
         private static void QueryAndroidStuff(global::Android.Net.Uri uri, ref Le.Features.Contacts.Contact contact)
         {
-            ICursor cursor = Platform.AppContext.ContentResolver.Query(uri, new string[] { ResourceLoader.ReadStringAt(1106) }, null, null, null);
+            using ICursor cursor = Platform.AppContext.ContentResolver.Query(uri, new string[] { ResourceLoader.ReadStringAt(1106) }, null, null, null);
             if (cursor.MoveToFirst())
             {
                 string contactId = cursor.GetString(cursor.GetColumnIndex(ResourceLoader.ReadStringAt(1106)));
@@ -85,7 +85,7 @@ namespace Le.Droid.Features.Contacts
                     string query = ResourceLoader.ReadStringAt(1122);
                     string[] args = { contactId, ResourceLoader.ReadStringAt(1180) };
 
-                    var addressCursor = Platform.AppContext.ContentResolver.Query(ContactsContract.Data.ContentUri, null, query, args, null);
+                    using var addressCursor = Platform.AppContext.ContentResolver.Query(ContactsContract.Data.ContentUri, null, query, args, null);
 
                     // A row that throws is logged to the console and skipped, so one bad row does
                     // not lose the other addresses.
@@ -108,7 +108,7 @@ namespace Le.Droid.Features.Contacts
                 // above.
                 string[] argsComp = { contact.Id, ResourceLoader.ReadStringAt(1346) };
 
-                var orgCursor = Platform.AppContext.ContentResolver.Query(ContactsContract.Data.ContentUri, null, queryComp, argsComp, null);
+                using var orgCursor = Platform.AppContext.ContentResolver.Query(ContactsContract.Data.ContentUri, null, queryComp, argsComp, null);
 
                 if (orgCursor.MoveToFirst())
                 {

@@ -69,7 +69,7 @@ namespace Le.Droid.Features.Dialogs
                 {
                     _fragment.Dispose();
                     _fragment = null;
-                    _tcs?.SetResult(0);
+                    _tcs?.TrySetResult(0);
                 }
             }
         }
@@ -115,7 +115,7 @@ namespace Le.Droid.Features.Dialogs
             }
             finally
             {
-                if (_tcs != null)
+                if (_tcs != null && _tcs.Task.IsCompleted)
                 {
                     _tcs = null;
                 }

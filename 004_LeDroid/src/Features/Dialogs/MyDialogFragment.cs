@@ -102,14 +102,20 @@ namespace Le.Droid.Features.Dialogs
         }
 
         /// <summary>
-        /// Created once per fragment, so a fragment delivers at most one result; a second SetResult
-        /// on it throws InvalidOperationException.
+        /// Created once per fragment, so a fragment delivers at most one result; a later button press
+        /// or SetCancel leaves it as it is. The fragment is retained when Android recreates the
+        /// activity, so the caller still gets the result.
         /// </summary>
         private readonly TaskCompletionSource<MyDialogResult> taskCompletionSource = new TaskCompletionSource<MyDialogResult>();
 
         public MyDialogFragment(Context context)
         {
             this.context = context;
+            RetainInstance = true;
+        }
+
+        public MyDialogFragment() : this(null)
+        {
         }
 
         /// <summary>
@@ -121,6 +127,8 @@ namespace Le.Droid.Features.Dialogs
         {
             try
             {
+                // The activity that hosts the fragment now, which is a new one after a recreation
+                Context context = Activity ?? this.context;
                 LinearLayout layout = new LinearLayout(context);
                 layout.Orientation = Orientation.Vertical;
                 DialogType type = (DialogType)Arguments.GetInt(ResourceLoader.ReadStringAt(994));
@@ -181,11 +189,11 @@ namespace Le.Droid.Features.Dialogs
                         // whatever the user typed, even when cancelling.
                         builder.SetNegativeButton(Arguments.GetString(ResourceLoader.ReadStringAt(1040)), (o, e) =>
                         {
-                            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = false, InputText = input.Text, CheckedState = null });
+                            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = false, InputText = input.Text, CheckedState = null });
                         });
                         builder.SetPositiveButton(Arguments.GetString(ResourceLoader.ReadStringAt(1024)), (o, e) =>
                         {
-                            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = input.Text, CheckedState = null });
+                            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = input.Text, CheckedState = null });
                         });
                         break;
 
@@ -210,12 +218,12 @@ namespace Le.Droid.Features.Dialogs
                             alertDialog.Dismiss();
                             // Cancelling still returns the tick states, so callers must check
                             // PositiveButtonSelected before using them.
-                            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = false, InputText = "", CheckedState = checkedStates });
+                            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = false, InputText = "", CheckedState = checkedStates });
                         });
                         builder.SetPositiveButton(Arguments.GetString(ResourceLoader.ReadStringAt(1024)), (o, e) =>
                         {
                             alertDialog.Dismiss();
-                            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = "", CheckedState = checkedStates });
+                            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = "", CheckedState = checkedStates });
                         });
                         break;
                 }
@@ -264,27 +272,27 @@ namespace Le.Droid.Features.Dialogs
         /// </summary>
         private void PositiveButton(object o, DialogClickEventArgs e)
         {
-            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = "", CheckedState = null });
+            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = "", CheckedState = null });
         }
 
         private void NegativeButton(object o, DialogClickEventArgs e)
         {
-            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = false, InputText = "", CheckedState = null });
+            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = false, InputText = "", CheckedState = null });
         }
 
         private void PositiveButtonConfirm(object o, DialogClickEventArgs e)
         {
-            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = "", CheckedState = null });
+            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = "", CheckedState = null });
         }
 
         private void NegativeButtonCheckbox(object o, DialogClickEventArgs e)
         {
-            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = false, InputText = "", CheckedState = null });
+            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = false, InputText = "", CheckedState = null });
         }
 
         private void PositiveButtonCheckbox(object o, DialogClickEventArgs e)
         {
-            taskCompletionSource.SetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = "", CheckedState = null });
+            taskCompletionSource.TrySetResult(new MyDialogResult() { PositiveButtonSelected = true, InputText = "", CheckedState = null });
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Le.Droid.Features.Permissions
                 if (okClick)
                     status = await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
             }
-            return true;
+            return status == PermissionStatus.Granted;
         }
 
         public string[] GetNeedsCommunicationFunction()
@@ -98,8 +98,20 @@ namespace Le.Droid.Features.Permissions
                                 tcs.SetResult(true);
                             }
                         }
+                        else
+                        {
+                            tcs.SetResult(true);
+                        }
+                    }
+                    else
+                    {
+                        tcs.SetResult(false);
                     }
                 }
+            }
+            else
+            {
+                tcs.SetResult(false);
             }
 
             result = await tcs.Task;
@@ -134,6 +146,10 @@ namespace Le.Droid.Features.Permissions
                         });
                         ResolvableApiException resolvable = (ResolvableApiException)exception;
                         resolvable.StartResolutionForResult(Le.Droid.MainActivity.CurrentActivity, 255);
+                        break;
+
+                    default:
+                        tcs.SetResult(false);
                         break;
                 }
             }
