@@ -68,10 +68,19 @@ namespace DeviceKit.Port.Tcp
                 if (tcpPortSockets.GetSocket() != null) return -11;
 
                 tcpPortSockets.SetSocket(new Java.Net.Socket());
-                tcpPortSockets.GetSocket().Connect(new Java.Net.InetSocketAddress(Java.Net.InetAddress.GetByName(ipAddress), port), TCP_CONNECT_TIMEOUT);
-                tcpPortSockets.GetSocket().TcpNoDelay = true;
-                tcpPortSockets.SetInput(new Java.IO.BufferedInputStream(tcpPortSockets.GetSocket().InputStream));
-                tcpPortSockets.SetOutput(new Java.IO.BufferedOutputStream(tcpPortSockets.GetSocket().OutputStream));
+                try
+                {
+                    tcpPortSockets.GetSocket().Connect(new Java.Net.InetSocketAddress(Java.Net.InetAddress.GetByName(ipAddress), port), TCP_CONNECT_TIMEOUT);
+                    tcpPortSockets.GetSocket().TcpNoDelay = true;
+                    tcpPortSockets.SetInput(new Java.IO.BufferedInputStream(tcpPortSockets.GetSocket().InputStream));
+                    tcpPortSockets.SetOutput(new Java.IO.BufferedOutputStream(tcpPortSockets.GetSocket().OutputStream));
+                }
+                catch (System.Exception)
+                {
+                    // 接続できなかったソケットを閉じる
+                    tcpPortSockets.CloseAll();
+                    throw;
+                }
                 return 0;
             }
             catch (System.Exception)

@@ -30,10 +30,10 @@ namespace DeviceKit.Tests
         public void Open_rejects_invalid_address_second_open_and_missing_printer()
         {
             Assert.Equal(ErrorCode.InvalidParameter, Port.Port.Create(PortType.Tcp).Open("192.168.1"));
-            Assert.Equal(ErrorCode.DeviceNotConnected, Port.Port.Create(PortType.Tcp).Open("127.0.0.1"));
+            Port.Port port = Port.Port.Create(PortType.Tcp);
+            Assert.Equal(ErrorCode.DeviceNotConnected, port.Open("127.0.0.1"));
             using (new TcpPrinter())
             {
-                Port.Port port = Port.Port.Create(PortType.Tcp);
                 Assert.Equal(ErrorCode.Success, port.Open("127.0.0.1"));
                 Assert.Equal(ErrorCode.SharingViolation, port.Open("127.0.0.1"));
                 port.Close();
