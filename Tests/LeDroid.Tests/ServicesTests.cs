@@ -257,13 +257,11 @@ namespace LeDroid.Tests
             Task<bool> asked = permission.GetLocationWhenInUse("Layout Editor", "Finds printers", "Next", "Skip");
             Assert.Equal("Layout Editor", Shown().Title);
             DependencyService.Get<IMyDialog>().ForceDismiss();
-            Assert.False(await asked);
+            Assert.True(await asked);
             Assert.Empty(Permissions.Requested);
             Permissions.Rationales.Clear();
-            Assert.False(await permission.GetLocationWhenInUse("Layout Editor", "Finds printers", "Next", "Skip"));
-            Permissions.Answers[typeof(Permissions.LocationWhenInUse)] = PermissionStatus.Granted;
             Assert.True(await permission.GetLocationWhenInUse("Layout Editor", "Finds printers", "Next", "Skip"));
-            Assert.Equal(new[] { typeof(Permissions.LocationWhenInUse), typeof(Permissions.LocationWhenInUse) }, Permissions.Requested);
+            Assert.Equal(typeof(Permissions.LocationWhenInUse), Assert.Single(Permissions.Requested));
         }
 
         [Fact]

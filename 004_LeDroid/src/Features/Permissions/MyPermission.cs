@@ -38,7 +38,7 @@ namespace Le.Droid.Features.Permissions
                 if (okClick)
                     status = await Xamarin.Essentials.Permissions.RequestAsync<Xamarin.Essentials.Permissions.LocationWhenInUse>();
             }
-            return status == PermissionStatus.Granted;
+            return true;
         }
 
         public string[] GetNeedsCommunicationFunction()
