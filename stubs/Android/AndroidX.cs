@@ -29,7 +29,7 @@ namespace AndroidX.Fragment.App
 
         public bool RetainInstance { get; set; }
 
-        public FragmentActivity Activity { get; internal set; }
+        public FragmentActivity Activity => Manager?.Activity;
 
         internal FragmentManager Manager { get; set; }
     }
@@ -37,12 +37,12 @@ namespace AndroidX.Fragment.App
     public class FragmentManager
     {
         private readonly Dictionary<string, Fragment> fragments = new Dictionary<string, Fragment>();
-        private readonly FragmentActivity activity;
-
         internal FragmentManager(FragmentActivity activity)
         {
-            this.activity = activity;
+            Activity = activity;
         }
+
+        internal FragmentActivity Activity { get; }
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
@@ -52,7 +52,6 @@ namespace AndroidX.Fragment.App
         {
             fragment.Tag = tag;
             fragment.Manager = this;
-            fragment.Activity = activity;
             fragments[tag] = fragment;
         }
 
