@@ -130,11 +130,11 @@ namespace DeviceKit.Port.Usb
             {
                 if (string.IsNullOrEmpty(address))
                 {
-                    return (int)ErrorCode.InvalidParameter;
+                    return ErrorCode.InvalidParameter;
                 }
 
                 int result = GetUsbDevices(out List<UsbDevice> usbDeviceList);
-                if (!result.Equals((int)ErrorCode.Success))
+                if (!result.Equals(ErrorCode.Success))
                 {
                     return result;
                 }
@@ -172,7 +172,7 @@ namespace DeviceKit.Port.Usb
 
                 if (_usbDevice == null)
                 {
-                    return (int)ErrorCode.PortNotOpened;
+                    return ErrorCode.PortNotOpened;
                 }
 
                 if (!_usbManager.HasPermission(_usbDevice))
@@ -200,30 +200,30 @@ namespace DeviceKit.Port.Usb
                     _deviceConnection = _usbManager.OpenDevice(_usbDevice);
                     if (_deviceConnection == null)
                     {
-                        return (int)ErrorCode.PortNotOpened;
+                        return ErrorCode.PortNotOpened;
                     }
 
                     _deviceConnection.ClaimInterface(_usbInterface, true);
 
-                    return (int)ErrorCode.Success;
+                    return ErrorCode.Success;
                 }
                 catch (Java.Lang.SecurityException)
                 {
-                    return -1;
+                    return ErrorCode.AccessDenied;
                 }
 
             }
             catch (IOException)
             {
-                return (int)ErrorCode.PortNotOpened;
+                return ErrorCode.PortNotOpened;
             }
             catch (Java.Lang.SecurityException)
             {
-                return -1;
+                return ErrorCode.AccessDenied;
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.DeviceNotConnected;
+                return ErrorCode.DeviceNotConnected;
             }
             finally
             {
@@ -249,7 +249,7 @@ namespace DeviceKit.Port.Usb
                 {
                     if (_deviceConnection == null)
                     {
-                        return (int)ErrorCode.PortNotOpened;
+                        return ErrorCode.PortNotOpened;
                     }
 
                     byte[] buffer = new byte[1024];
@@ -276,11 +276,11 @@ namespace DeviceKit.Port.Usb
 
                 bytes = allData.ToArray();
 
-                return (int)ErrorCode.Timedout;
+                return ErrorCode.Timedout;
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.PortNotOpened;
+                return ErrorCode.PortNotOpened;
             }
         }
         public override int Write(byte[] bytes, int timeout)
@@ -289,12 +289,12 @@ namespace DeviceKit.Port.Usb
 
             if (bytes == null)
             {
-                return (int)ErrorCode.InvalidParameter;
+                return ErrorCode.InvalidParameter;
             }
 
             if (_deviceConnection == null)
             {
-                return (int)ErrorCode.PortNotOpened;
+                return ErrorCode.PortNotOpened;
             }
 
             try
@@ -318,22 +318,22 @@ namespace DeviceKit.Port.Usb
 
                     if ((DateTime.Now - startTime).TotalMilliseconds >= timeout)
                     {
-                        return (int)ErrorCode.Timedout;
+                        return ErrorCode.Timedout;
                     }
                 }
 
-                return (int)ErrorCode.Success;
+                return ErrorCode.Success;
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.PortNotOpened;
+                return ErrorCode.PortNotOpened;
             }
         }
         public override int Reset()
         {
             if (_deviceConnection == null)
             {
-                return (int)ErrorCode.PortNotOpened;
+                return ErrorCode.PortNotOpened;
             }
 
             try
@@ -345,12 +345,12 @@ namespace DeviceKit.Port.Usb
                 }
                 else
                 {
-                    return (int)ErrorCode.Success;
+                    return ErrorCode.Success;
                 }
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.PortNotOpened;
+                return ErrorCode.PortNotOpened;
             }
         }
 
@@ -359,7 +359,7 @@ namespace DeviceKit.Port.Usb
             try
             {
                 int result = GetUsbDevices(out List<UsbDevice> usbDeviceList);
-                if (!result.Equals((int)ErrorCode.Success))
+                if (!result.Equals(ErrorCode.Success))
                 {
                     return result;
                 }
@@ -375,19 +375,19 @@ namespace DeviceKit.Port.Usb
 
                 printers = _printerList;
 
-                return (int)ErrorCode.Success;
+                return ErrorCode.Success;
             }
             catch (IOException)
             {
-                return (int)ErrorCode.PortNotOpened;
+                return ErrorCode.PortNotOpened;
             }
             catch (Java.Lang.SecurityException)
             {
-                return -1;
+                return ErrorCode.AccessDenied;
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.DeviceNotConnected;
+                return ErrorCode.DeviceNotConnected;
             }
         }
         private int GetUsbDevices(out List<UsbDevice> usbDeviceList)
@@ -398,19 +398,19 @@ namespace DeviceKit.Port.Usb
             {
                 if (_context == null)
                 {
-                    return (int)ErrorCode.InvalidParameter;
+                    return ErrorCode.InvalidParameter;
                 }
 
                 _usbManager = (UsbManager)_context.GetSystemService(StringLookup.CUW4Eg6Nuyskt1y3Wa.JkN712kS8(-2018819499 ^ -2018819439));
                 if (_usbManager == null)
                 {
-                    return -1;
+                    return ErrorCode.AccessDenied;
                 }
 
                 _permissionIntent = PendingIntent.GetBroadcast(_context, 0, new Intent(ACTION_USB_PERMISSION), PendingIntentFlags.Mutable);
                 if (_permissionIntent == null)
                 {
-                    return -1;
+                    return ErrorCode.AccessDenied;
                 }
 
                 IDictionary<string, UsbDevice> deviceList = _usbManager.DeviceList;
@@ -433,19 +433,19 @@ namespace DeviceKit.Port.Usb
                     }
                 }
 
-                return (int)ErrorCode.Success;
+                return ErrorCode.Success;
             }
             catch (IOException)
             {
-                return (int)ErrorCode.PortNotOpened;
+                return ErrorCode.PortNotOpened;
             }
             catch (Java.Lang.SecurityException)
             {
-                return -1;
+                return ErrorCode.AccessDenied;
             }
             catch (global::System.Exception)
             {
-                return (int)ErrorCode.DeviceNotConnected;
+                return ErrorCode.DeviceNotConnected;
             }
         }
     }
