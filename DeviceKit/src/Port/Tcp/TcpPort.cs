@@ -21,10 +21,9 @@ namespace DeviceKit.Port.Tcp
 
         public TcpPort()
         {
-            Dictionary<int, Connection> dic = new Dictionary<int, Connection>();
-            dic.Add(9100, new Connection());
-            dic.Add(26100, new Connection());
-            this.portSockets = dic;
+            this.portSockets = new Dictionary<int, Connection>();
+            this.portSockets.Add(9100, new Connection());
+            this.portSockets.Add(26100, new Connection());
         }
 
         public override int Open(string address)
@@ -57,48 +56,48 @@ namespace DeviceKit.Port.Tcp
         {
             try
             {
-                Connection tcpPortSockets;
-                if (!this.portSockets.TryGetValue(port, out tcpPortSockets)) return -9999;
+                Connection connection;
+                if (!this.portSockets.TryGetValue(port, out connection)) return ErrorCode.InvalidParameter;
 
                 // IPアドレス形式かどうかをチェック
-                if (!Port.IP_ADDRESS_REGEX.IsMatch(ipAddress)) return -9999;
+                if (!Port.IP_ADDRESS_REGEX.IsMatch(ipAddress)) return ErrorCode.InvalidParameter;
                 this.ipAddressRaw = ipAddress;
 
                 // 未接続化どうか
-                if (tcpPortSockets.GetSocket() != null) return -11;
+                if (connection.GetSocket() != null) return ErrorCode.SharingViolation;
 
-                tcpPortSockets.SetSocket(new Java.Net.Socket());
+                connection.SetSocket(new Java.Net.Socket());
                 try
                 {
-                    tcpPortSockets.GetSocket().Connect(new Java.Net.InetSocketAddress(Java.Net.InetAddress.GetByName(ipAddress), port), TCP_CONNECT_TIMEOUT);
-                    tcpPortSockets.GetSocket().TcpNoDelay = true;
-                    tcpPortSockets.SetInput(new Java.IO.BufferedInputStream(tcpPortSockets.GetSocket().InputStream));
-                    tcpPortSockets.SetOutput(new Java.IO.BufferedOutputStream(tcpPortSockets.GetSocket().OutputStream));
+                    connection.GetSocket().Connect(new Java.Net.InetSocketAddress(Java.Net.InetAddress.GetByName(ipAddress), port), TCP_CONNECT_TIMEOUT);
+                    connection.GetSocket().TcpNoDelay = true;
+                    connection.SetInput(new Java.IO.BufferedInputStream(connection.GetSocket().InputStream));
+                    connection.SetOutput(new Java.IO.BufferedOutputStream(connection.GetSocket().OutputStream));
                 }
                 catch (System.Exception)
                 {
                     // 接続できなかったソケットを閉じる
-                    tcpPortSockets.CloseAll();
+                    connection.CloseAll();
                     throw;
                 }
-                return 0;
+                return ErrorCode.Success;
             }
             catch (System.Exception)
             {
-                return -21;
+                return ErrorCode.DeviceNotConnected;
             }
         }
 
         private void TcpClose(int port)
         {
-            Connection tcpPortSockets;
-            if (!this.portSockets.TryGetValue(port, out tcpPortSockets)) return;
+            Connection connection;
+            if (!this.portSockets.TryGetValue(port, out connection)) return;
             // ソケットを閉じる
-            if (tcpPortSockets.GetSocket() != null && tcpPortSockets.GetSocket().IsConnected)
+            if (connection.GetSocket() != null && connection.GetSocket().IsConnected)
             {
                 try
                 {
-                    tcpPortSockets.GetSocket().ShutdownOutput();
+                    connection.GetSocket().ShutdownOutput();
                 }
                 catch (System.Exception)
                 {
@@ -108,38 +107,38 @@ namespace DeviceKit.Port.Tcp
                 {
                     while (true)
                     {
-                        if (tcpPortSockets.GetInput() == null) break;
-                        int available = tcpPortSockets.GetInput().Available();
+                        if (connection.GetInput() == null) break;
+                        int available = connection.GetInput().Available();
                         if (available <= 0) break;
-                        tcpPortSockets.GetInput().Read(new byte[available > MAX_READ_SIZE ? MAX_READ_SIZE : available]);
+                        connection.GetInput().Read(new byte[available > MAX_READ_SIZE ? MAX_READ_SIZE : available]);
                     }
                 }
                 catch (System.Exception)
                 {
                 }
             }
-            tcpPortSockets.CloseAll();
+            connection.CloseAll();
         }
 
         private int TcpRead(out byte[] bytes, int timeout, int port)
         {
             bytes = null;
-            Connection tcpPortSockets;
-            if (!this.portSockets.TryGetValue(port, out tcpPortSockets)) return -9999;
+            Connection connection;
+            if (!this.portSockets.TryGetValue(port, out connection)) return ErrorCode.InvalidParameter;
 
             List<byte> readData = new List<byte>();
             try
             {
                 // 受信データがなくなるまで、指定時間まで受信する
                 DateTime dateTime = DateTime.Now;
-                while ((DateTime.Now - dateTime).TotalMilliseconds < (double)timeout)
+                while ((DateTime.Now - dateTime).TotalMilliseconds < timeout)
                 {
-                    if (tcpPortSockets.GetInput() == null) return -12;
-                    int available = tcpPortSockets.GetInput().Available();
+                    if (connection.GetInput() == null) return ErrorCode.PortNotOpened;
+                    int available = connection.GetInput().Available();
                     if (available > 0)
                     {
                         byte[] buffer = new byte[available];
-                        tcpPortSockets.GetInput().Read(buffer);
+                        connection.GetInput().Read(buffer);
                         readData.AddRange(buffer);
                     }
                     else if (readData.Count > 0)
@@ -153,35 +152,35 @@ namespace DeviceKit.Port.Tcp
                 }
                 // タイムアウトする場合は、受信したデータがあってもタイムアウト扱いとする
                 bytes = readData.ToArray();
-                return -201;
+                return ErrorCode.Timedout;
             }
             catch (System.Exception)
             {
-                return -21;
+                return ErrorCode.DeviceNotConnected;
             }
         }
 
         private int TcpWrite(byte[] bytes, int timeout, int port)
         {
-            Connection tcpPortSockets;
-            if (!this.portSockets.TryGetValue(port, out tcpPortSockets)) return -9999;
+            Connection connection;
+            if (!this.portSockets.TryGetValue(port, out connection)) return ErrorCode.InvalidParameter;
 
             DateTime dateTime = DateTime.Now;
             // ソケットのバッファに書き込む
-            if (tcpPortSockets.GetOutput() == null) return -21;
+            if (connection.GetOutput() == null) return ErrorCode.DeviceNotConnected;
             try
             {
-                tcpPortSockets.GetOutput().Write(bytes);
-                tcpPortSockets.GetOutput().Flush();
+                connection.GetOutput().Write(bytes);
+                connection.GetOutput().Flush();
                 if ((DateTime.Now - dateTime).TotalMilliseconds >= timeout)
                 {
-                    return -201;
+                    return ErrorCode.Timedout;
                 }
-                return 0;
+                return ErrorCode.Success;
             }
             catch (System.Exception)
             {
-                return -21;
+                return ErrorCode.DeviceNotConnected;
             }
         }
 
@@ -202,7 +201,6 @@ namespace DeviceKit.Port.Tcp
                 List<byte> readData = new List<byte>();
                 bool judge = true;
                 DateTime dateTime = DateTime.Now;
-                int timout = 10000;
                 do
                 {
                     TcpRead(out byte[] buffer, 1000, 26100);
@@ -231,9 +229,9 @@ namespace DeviceKit.Port.Tcp
                     {
                         break;
                     }
-                } while ((DateTime.Now - dateTime).TotalMilliseconds < timout);
+                } while ((DateTime.Now - dateTime).TotalMilliseconds < 10000);
 
-                return 0;
+                return ErrorCode.Success;
             }
             finally
             {
