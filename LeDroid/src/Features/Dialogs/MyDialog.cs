@@ -18,7 +18,7 @@ namespace Le.Droid.Features.Dialogs
             bool shouldDispose = true;
             try
             {
-                FragmentManager fragmentManager = ((FragmentActivity)MainActivity.CurrentActivity).SupportFragmentManager;
+                FragmentManager fragmentManager = MainActivity.CurrentActivity.SupportFragmentManager;
                 FragmentTransaction fragmentTransaction = fragmentManager.BeginTransaction();
                 try
                 {
@@ -52,11 +52,10 @@ namespace Le.Droid.Features.Dialogs
                 }
                 else
                 {
-                    MainActivity.Activated = new Action(Reshow);
+                    MainActivity.Activated = Reshow;
                 }
                 
-                MyDialogResult result = await _fragment.GetResult();
-                return result;
+                return await _fragment.GetResult();
             }
             catch(Exception e)
             {
@@ -79,7 +78,7 @@ namespace Le.Droid.Features.Dialogs
             try
             {
                 MainActivity.Activated = null;
-                FragmentManager fragmentManager = ((FragmentActivity)MainActivity.CurrentActivity).SupportFragmentManager;
+                FragmentManager fragmentManager = MainActivity.CurrentActivity.SupportFragmentManager;
                 Xamarin.Forms.Device.InvokeOnMainThreadAsync<bool>(() =>
                 {
                     try

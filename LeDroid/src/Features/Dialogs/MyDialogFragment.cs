@@ -89,11 +89,10 @@ namespace Le.Droid.Features.Dialogs
                 fragArgs.PutString(ResourceLoader.ReadStringAt(1040), cancel);
                 fragArgs.PutString(ResourceLoader.ReadStringAt(980), title);
                 fragArgs.PutStringArray(ResourceLoader.ReadStringAt(1056), args);
-                MyDialogFragment myDialogFragment = new MyDialogFragment(context)
+                return new MyDialogFragment(context)
                 {
                     Arguments = fragArgs
                 };
-                return myDialogFragment;
             }
             catch
             {

@@ -131,7 +131,7 @@ namespace Le.Droid.Features.Permissions
                 locationRequest.SetPriority(100);
                 LocationSettingsRequest.Builder builder = new LocationSettingsRequest.Builder().AddLocationRequest(locationRequest);
                 var client = LocationServices.GetSettingsClient(Le.Droid.MainActivity.CurrentActivity);
-                var response = await client.CheckLocationSettingsAsync(builder.Build());
+                await client.CheckLocationSettingsAsync(builder.Build());
 
                 tcs.SetResult(true);
             }

@@ -65,9 +65,7 @@ namespace Le.Droid.Features.Share
 
                 Le.Droid.MainActivity.CurrentActivity.StartActivityForResult(intent, 16);
 
-                bool result = await tcs.Task;
-
-                return result;
+                return await tcs.Task;
             }
             catch (Exception ex)
             {
