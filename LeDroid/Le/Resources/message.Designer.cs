@@ -12,7 +12,5 @@ namespace Le
         public static string Bluetooth => resourceManager.GetString(nameof(Bluetooth));
 
         public static string Wifi => resourceManager.GetString(nameof(Wifi));
-
-        public static string UnAuthColor => resourceManager.GetString(nameof(UnAuthColor));
     }
 }
