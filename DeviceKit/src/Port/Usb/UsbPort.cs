@@ -34,7 +34,7 @@ namespace DeviceKit.Port.Usb
 
         internal static Port CreateDefault()
         {
-            return new UsbPort(global::Android.App.Application.Context);
+            return new UsbPort(Application.Context);
         }
         public class DeviceDetachedReceiver : BroadcastReceiver
         {
@@ -91,7 +91,7 @@ namespace DeviceKit.Port.Usb
 
         public UsbPort()
         {
-            _context = global::Xamarin.Essentials.Platform.AppContext;
+            _context = Platform.AppContext;
 
             _deviceDetachedReceiver = new DeviceDetachedReceiver(this);
         }
@@ -111,7 +111,7 @@ namespace DeviceKit.Port.Usb
                     _context.UnregisterReceiver(_deviceDetachedReceiver);
                 }
             }
-            catch (global::System.Exception)
+            catch (Exception)
             {
             }
             finally
@@ -221,7 +221,7 @@ namespace DeviceKit.Port.Usb
             {
                 return ErrorCode.AccessDenied;
             }
-            catch (global::System.Exception)
+            catch (Exception)
             {
                 return ErrorCode.DeviceNotConnected;
             }
@@ -278,7 +278,7 @@ namespace DeviceKit.Port.Usb
 
                 return ErrorCode.Timedout;
             }
-            catch (global::System.Exception)
+            catch (Exception)
             {
                 return ErrorCode.PortNotOpened;
             }
@@ -324,7 +324,7 @@ namespace DeviceKit.Port.Usb
 
                 return ErrorCode.Success;
             }
-            catch (global::System.Exception)
+            catch (Exception)
             {
                 return ErrorCode.PortNotOpened;
             }
@@ -348,7 +348,7 @@ namespace DeviceKit.Port.Usb
                     return ErrorCode.Success;
                 }
             }
-            catch (global::System.Exception)
+            catch (Exception)
             {
                 return ErrorCode.PortNotOpened;
             }
@@ -385,7 +385,7 @@ namespace DeviceKit.Port.Usb
             {
                 return ErrorCode.AccessDenied;
             }
-            catch (global::System.Exception)
+            catch (Exception)
             {
                 return ErrorCode.DeviceNotConnected;
             }
@@ -443,7 +443,7 @@ namespace DeviceKit.Port.Usb
             {
                 return ErrorCode.AccessDenied;
             }
-            catch (global::System.Exception)
+            catch (Exception)
             {
                 return ErrorCode.DeviceNotConnected;
             }
