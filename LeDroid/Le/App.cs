@@ -19,7 +19,7 @@ namespace Le
         public static void OpenSharedFile(Stream stream, string fileName)
         {
             Directory.CreateDirectory(Xamarin.Essentials.FileSystem.AppDataDirectory);
-            string path = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, Path.GetFileName(fileName));
+            string path = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, fileName);
             using (stream)
             using (FileStream file = File.Create(path))
             {
